@@ -31,7 +31,7 @@ public class HandScript : MonoBehaviour
         anim.SetTrigger("台バン");
         // The camera shake and the coin impulse both begin 0.8 s in, matching the coroutine's
         // initial wait.
-        StartCoroutine("カメラを揺らす",1);
+        StartCoroutine("カメラを揺らす",1f);
         Invoke("オブジェクトに衝撃を与える",0.8f);
     }
 
@@ -49,7 +49,7 @@ public class HandScript : MonoBehaviour
         Invoke("EarthGravity",sec);
     }
 
-    void 壁化()
+    public void 壁化()
     {
         anim.SetBool("壁",true);
         // The wall pose clears after 10 seconds.

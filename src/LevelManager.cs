@@ -21,10 +21,10 @@ public class LevelManager : MonoBehaviour {
   void レベル経験値更新 () {
     // Fraction of the way from 5·lv² to 5·(lv+1)².
     float 経験値比 = ((float)経験値 - lv * lv * 5) / ((lv + 1) * (lv + 1) * 5 - lv * lv * 5);
-    if (経験値比 >= 1) {
+    while (経験値比 >= 1) {
       lv++;
       経験値比 = ((float)経験値 - lv * lv * 5) / ((lv + 1) * (lv + 1) * 5 - lv * lv * 5);
-      ポップウィンドウ.SendMessage("Pop","レベルアップ");
+      ポップウィンドウ.SendMessage("SendPopMessage","レベルアップ");
     }
     // Bar x runs from -100 when empty to 0 when full.
     bar.GetComponent<RectTransform>().localPosition = new Vector3((-100 + 経験値比 * 100),0,0);

@@ -56,9 +56,9 @@ public class PlaySceneManager : MonoBehaviour {
       PlayerPrefs.SetInt("InitialStart",1);
       InitialStart();
     }
-    // Writes the field directly, so nothing is saved back and the score text is not refreshed
-    // here.
+    // Writes the field directly, so nothing is saved back.
     money = PlayerPrefs.GetInt ("所持ポイント");
+    RefreshScoreText();
     for (int i = 0; i < 所持アイテム量.Length; i++) {
       // Keys that were never saved read as 0.
       所持アイテム量 [i] = PlayerPrefs.GetInt ("Item_Number" + i);

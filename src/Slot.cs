@@ -106,13 +106,12 @@ public class Slot : MonoBehaviour {
     			slotRight[i].GetComponent<RectTransform>().localPosition = Vector3.up * ((left * 100 + i * 200) % 400 - 150 );
     		}
 
-    		// Three of a kind awards the prize for that face; the awarded experience is 200 though
-    		// the message says 300.
+    		// Three of a kind awards the prize for that face.
     		if( right == center && center == left ){
     			GetComponent<AudioSource>().PlayOneShot(banzaiSe);
     			switch(center){
     				case 0:
-    					levelManager.GetComponent<LevelManager>().経験値獲得(200);
+    					levelManager.GetComponent<LevelManager>().経験値獲得(300);
     					pop.GetComponent<PopWindow>().SendPopMessage("300経験値獲得 !!");
     					break;
     				case 1:
