@@ -191,8 +191,16 @@ namespace UnityEngine
             return copy;
         }
 
-        internal object Call(string method, params object[] args) =>
-            GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic)?.Invoke(this, args);
+        internal object Call(string method, params object[] args)
+        {
+            MethodInfo m = GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic);
+            // As in Unity, a value is not converted to the parameter's type: an int for a float fails.
+            if (m != null && args != null && !m.GetParameters().Zip(args, (p, a) => p.ParameterType.IsInstanceOfType(a)).All(ok => ok))
+            {
+                throw new ArgumentException(method + " takes " + string.Join(", ", m.GetParameters().Select(p => p.ParameterType.Name)));
+            }
+            return m?.Invoke(this, args);
+        }
 
         public void Invoke(string methodName, float time) => Engine.Later(this, time, () => Call(methodName));
 
@@ -224,6 +232,7 @@ namespace UnityEngine
 
         public static void Frame()
         {
+            now += Time.deltaTime;
             MonoBehaviour[] live = Object.FindObjectsOfType<MonoBehaviour>().Where(m => m.gameObject.activeInHierarchy).ToArray();
             foreach (MonoBehaviour m in live.Where(m => !m.started))
             {
@@ -240,7 +249,6 @@ namespace UnityEngine
                 if (alive && job.every > 0) job.due += job.every; else jobs.Remove(job);
                 if (alive) job.run();
             }
-            now += Time.deltaTime;
         }
     }
 
