@@ -18,12 +18,15 @@ public class HandScript : MonoBehaviour
     public float 台バン振幅;
     public float  壁時間;
     private float gravity;
+    private Vector3 カメラ初期位置;
 
     void Start()
     {
         anim = GetComponent<Animator>();
         // Caches the starting gravity so MoonGravity scales from it and EarthGravity restores it.
         gravity =Physics.gravity.y;
+        // The camera's resting place, so a shake that starts during another still returns to it.
+        カメラ初期位置 = mainCamera.transform.position;
     }
 
     public void 台バン()
@@ -71,8 +74,6 @@ public class HandScript : MonoBehaviour
         // Amplitude falls linearly to zero. With 台バン振幅 0.5 over 1 s, it starts at 0.5.
         float 振り幅 = 1 / 揺らす時間 * 台バン振幅 ;
         float 過ぎた時間  = 0f;
-        // Captured before the wait, so any camera move during the delay is overwritten.
-        Vector3 カメラ初期位置 = mainCamera.transform.position;
         yield return new WaitForSeconds(0.8f);
 
         while (過ぎた時間 < 揺らす時間) {

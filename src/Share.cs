@@ -12,15 +12,16 @@ public class Share : MonoBehaviour
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
  
         AndroidJavaObject intent = new AndroidJavaObject("android.content.Intent");
-        intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND");
-        intent.Call<AndroidJavaObject>("setType", "text/plain");
-        intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", text);
+        intent.Call<AndroidJavaObject>("setAction", "android.intent.action.SEND").Dispose();
+        intent.Call<AndroidJavaObject>("setType", "text/plain").Dispose();
+        intent.Call<AndroidJavaObject>("putExtra", "android.intent.extra.TEXT", text).Dispose();
  
         currentActivity.Call("startActivity", intent);
  
-        // The intent and activity are Java references held by Unity, so they are released here.
+        // The intent, activity and class are Java references held by Unity, so they are released here.
         intent.Dispose();
         currentActivity.Dispose();
+        unity.Dispose();
     }
  
     public void ShareText (string text)
