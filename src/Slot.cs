@@ -92,22 +92,22 @@ public class Slot : MonoBehaviour {
 
     		// Each reel lands on one of four faces, 0 to 3; the three match about one time in
     		// sixteen.
-    		int right = Random.Range(0,4);
-    		int center = Random.Range(0,4);
     		int left = Random.Range(0,4);
+    		int center = Random.Range(0,4);
+    		int right = Random.Range(0,4);
 
-    		Debug.Log("" + right + "," +center+ "," + left );
+    		Debug.Log("" + left + "," +center+ "," + right );
 
     		for( int i = 0 ; i < 2 ; i++ ){
     			// Stops each reel on its result, e.g. result 2 puts symbol 0 at 50 and symbol 1 at
     			// 250.
-    			slotLeft[i].GetComponent<RectTransform>().localPosition = Vector3.up * ((right * 100 + i * 200) % 400 - 150 );
+    			slotLeft[i].GetComponent<RectTransform>().localPosition = Vector3.up * ((left * 100 + i * 200) % 400 - 150 );
     			slotCenter[i].GetComponent<RectTransform>().localPosition = Vector3.up * ((center * 100 + i * 200) % 400 - 150 );
-    			slotRight[i].GetComponent<RectTransform>().localPosition = Vector3.up * ((left * 100 + i * 200) % 400 - 150 );
+    			slotRight[i].GetComponent<RectTransform>().localPosition = Vector3.up * ((right * 100 + i * 200) % 400 - 150 );
     		}
 
     		// Three of a kind awards the prize for that face.
-    		if( right == center && center == left ){
+    		if( left == center && center == right ){
     			GetComponent<AudioSource>().PlayOneShot(banzaiSe);
     			switch(center){
     				case 0:
@@ -134,13 +134,13 @@ public class Slot : MonoBehaviour {
 
     			// Shifted by one so a miss can still pay: all three shifted values in 2-3 give
     			// medal 2, all in 0-1 give medal 3.
-    			right = (right + 1) % 4;
+    			left = (left + 1) % 4;
     			center = (center + 1) % 4;
-    			left = (left  + 1) % 4;
+    			right = (right  + 1) % 4;
 
-    			if( right > 1 && center > 1 && left > 1  ){
+    			if( left > 1 && center > 1 && right > 1  ){
     				SpawnBonusMedal(2);
-    			}else if ( right <= 1 && center <= 1 && left <= 1 ){
+    			}else if ( left <= 1 && center <= 1 && right <= 1 ){
     				SpawnBonusMedal(3);
     			}
     		}
