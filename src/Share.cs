@@ -6,7 +6,7 @@ public class Share : MonoBehaviour
     /// Builds an ACTION_SEND intent with plain text and hands it to the current activity, which
     /// opens the system share menu; only works on Android.
     /// </summary>
-    private static void sh(string text)
+    private static void StartSendIntent(string text)
     {
         AndroidJavaClass unity = new AndroidJavaClass("com.unity3d.player.UnityPlayer");
         AndroidJavaObject currentActivity = unity.GetStatic<AndroidJavaObject>("currentActivity");
@@ -26,6 +26,6 @@ public class Share : MonoBehaviour
  
     public void ShareText (string text)
     {
-        sh(text);
+        StartSendIntent(text);
     }
 }
