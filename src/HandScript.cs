@@ -55,8 +55,8 @@ public class HandScript : MonoBehaviour
     public void 壁化()
     {
         anim.SetBool("壁",true);
-        // The wall pose clears after 10 seconds.
-        Invoke ("壁から戻る",10);
+        // The wall pose clears after 壁時間 seconds.
+        Invoke ("壁から戻る",壁時間);
     }
     public void 壁から戻る(){
         anim.SetBool("壁",false);
